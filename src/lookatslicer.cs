@@ -13,7 +13,7 @@ public class lookatslicer : MonoBehaviour {
 	void Update () {
 
 		// Once reached, lookup stops and the last found target stays.
-		if (Slicer.isReached == false) {
+		if (Pingpong.isReached == false) {
 			target = GameObject.FindGameObjectWithTag("destination").transform;
 		}
 
