@@ -224,6 +224,7 @@ public class Pingpong : MonoBehaviour {
 		DummyStone.GetComponent<ExplodeMesh> ().DivideMesh ();
 		pickUpImg.gameObject.SetActive (false);
 		reachCount ++;
+		pickedUp = false;
 		
 		// Clearing both input flags stops movement and rotation until the player drills or cuts
 		// again.

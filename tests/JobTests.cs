@@ -37,6 +37,23 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void LevelFinishesOnceBothRocksAreShattered ()
+	{
+		Level level = new Level ();
+		GameSetup.isLevelFinish = false;
+		foreach (GameObject rock in level.rocks) {
+			VehicleStandardInput.Drilling = true;
+			level.Play (21, rock);
+		}
+		Assert.True (Pingpong.isReached);
+		Assert.False (level.arrow.gameObject.activeSelf);
+		level.Play (4.4f);
+		Assert.False (GameSetup.isLevelFinish);
+		level.Play (0.3f);
+		Assert.True (GameSetup.isLevelFinish);
+	}
+
+	[Fact]
 	public void PrivacyPolicyPanelOpensAndItsFlagClears2SecondsAfterClosing ()
 	{
 		Level level = new Level ();
