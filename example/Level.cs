@@ -24,11 +24,12 @@ public class Level {
 		drill.speed = 1;
 		drill.destinations = new[] { Place ("Destination", 10, 0, "destination").gameObject, Place ("Destination", 0, -10, "destination").gameObject };
 		drill.maxReachCount = 2;
-		drill.pickUpImg = Hidden ("Meter").AddComponent<Image> ();
+		drill.pickUpImg = new GameObject ("Meter") { activeSelf = false }.AddComponent<Image> ();
 		drill.Particles = Emitter ("Particles");
 		drill.InsideStoneP = Emitter ("InsideStoneP");
-		drill.FireParticles = Emitter ("FireParticles");
-		drill.DummyStone = Hidden ("DummyStone");
+		drill.FireParticles = new GameObject ("FireParticles");
+		drill.FireParticles.AddComponent<ParticleSystem> ().enableEmission = false;
+		drill.DummyStone = new GameObject ("DummyStone") { activeSelf = false };
 		drill.DummyStone.AddComponent<MeshRenderer> ();
 		drill.DummyStone.AddComponent<ExplodeMesh> ();
 		rocks = new[] { Rock (), Rock () };
@@ -37,8 +38,8 @@ public class Level {
 
 		privacy = new GameObject ("PrivacyPolicy").AddComponent<PrivacyPolicyHandler> ();
 		privacy._privacyPolicyButton = new GameObject ("PrivacyPolicyButton");
-		privacy._privacyPolicyLink = Hidden ("PrivacyPolicyLink");
-		privacy._privacyPolicyPanel = Hidden ("PrivacyPolicyPanel");
+		privacy._privacyPolicyLink = new GameObject ("PrivacyPolicyLink") { activeSelf = false };
+		privacy._privacyPolicyPanel = new GameObject ("PrivacyPolicyPanel") { activeSelf = false };
 		privacy._privacyPolicyCloseButton = new GameObject ("PrivacyPolicyCloseButton");
 	}
 
@@ -56,13 +57,6 @@ public class Level {
 	public void Leave (GameObject rock)
 	{
 		drill.gameObject.SendMessage ("OnTriggerExit", rock.GetComponent<Collider> ());
-	}
-
-	static GameObject Hidden (string name)
-	{
-		GameObject hidden = new GameObject (name);
-		hidden.SetActive (false);
-		return hidden;
 	}
 
 	static Transform Place (string name, float x, float z, string tag = null)

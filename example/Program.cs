@@ -7,11 +7,11 @@ Level level = new Level ();
 Pingpong drill = level.drill;
 PrivacyPolicyHandler privacy = level.privacy;
 
-void Show (string what) => Debug.Log ($"{Time.time:F2}s {what}: drill {drill.transform.position} {drill.transform.rotation}, meter "
-	+ (drill.pickUpImg.gameObject.activeSelf ? drill.pickUpImg.fillAmount.ToString ("F2") : "hidden")
-	+ $", shattered {Pingpong.reachCount}, destination {Array.FindIndex (drill.destinations, d => d.activeSelf)}, arrow "
-	+ $"{level.arrow.transform.rotation}, UI cleared {!level.arrow.gameObject.activeSelf}, isLevelFinish {GameSetup.isLevelFinish}, "
-	+ $"privacy link {privacy._privacyPolicyLink.activeSelf}, panel {privacy._privacyPolicyPanel.activeSelf}, isPanelActive {PrivacyPolicyHandler.isPanelActive}");
+void Show (string what) => Debug.Log ($"{Time.time:F2}s {what}: drill {drill.transform.position} {drill.transform.rotation}, "
+	+ $"meter shown {drill.pickUpImg.gameObject.activeSelf} {drill.pickUpImg.fillAmount:F2}, shattered {Pingpong.reachCount}, "
+	+ $"destination {Array.FindIndex (drill.destinations, d => d.activeSelf)}, arrow {level.arrow.transform.rotation}, "
+	+ $"UI cleared {!level.arrow.gameObject.activeSelf}, isLevelFinish {GameSetup.isLevelFinish}, privacy link "
+	+ $"{privacy._privacyPolicyLink.activeSelf}, panel {privacy._privacyPolicyPanel.activeSelf}, isPanelActive {PrivacyPolicyHandler.isPanelActive}");
 
 void Drill (GameObject rock, string what)
 {
@@ -21,11 +21,9 @@ void Drill (GameObject rock, string what)
 	}
 }
 
-level.Play (0.5f);
-Show ("waiting");
 VehicleStandardInput.Drilling = true;
 level.Play (0.5f);
-Show ("drill button");
+Show ("drilling");
 level.Play (5, level.rocks[0]);
 level.Leave (level.rocks[0]);
 Show ("left rock 1");
@@ -34,7 +32,6 @@ VehicleStandardInput.Cutter = true;
 Drill (level.rocks[1], "cutting rock 2");
 level.Play (5);
 Show ("5 s later");
-
 privacy.PrivacyPolicyButtonHandler ();
 Show ("privacy policy button");
 privacy.PrivacyPolicyLinkHandler ();

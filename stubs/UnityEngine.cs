@@ -17,8 +17,8 @@ namespace UnityEngine
 
 	public class GameObject : Object
 	{
-		internal static List<GameObject> all = new List<GameObject> ();
-		internal List<Component> components = new List<Component> ();
+		internal static List<GameObject> all = new ();
+		internal List<Component> components = new ();
 		public bool activeSelf = true;
 		public string tag;
 		public Transform transform;
@@ -106,6 +106,7 @@ namespace UnityEngine
 		internal Num.Quaternion q;
 		public float x => q.X;
 		public float y => q.Y;
+		public float z => q.Z;
 		public override string ToString () => $"({q.X:F2}, {q.Y:F2}, {q.Z:F2}, {q.W:F2})";
 	}
 
@@ -142,7 +143,7 @@ namespace UnityEngine
 
 	public static class Engine
 	{
-		static List<(IEnumerator routine, float at)> waiting = new List<(IEnumerator, float)> ();
+		static List<(IEnumerator routine, float at)> waiting = new ();
 
 		public static void NewScene ()
 		{
