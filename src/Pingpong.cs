@@ -73,10 +73,10 @@ public class Pingpong : MonoBehaviour {
 
 		if(EVP.VehicleStandardInput.Cutter)
 		{
-			transform.Rotate (transform.rotation.x,transform.rotation.y,speed*5);
+			transform.Rotate (0,0,speed*5);
 		}
 		
-		if (reachCount == maxReachCount) 
+		if (reachCount == maxReachCount && !isReached) 
 		{
 			isReached = true;
 			StartCoroutine (FinishDelay(5));
