@@ -104,7 +104,6 @@ namespace UnityEngine
 	public struct Quaternion
 	{
 		internal Num.Quaternion q;
-		public float x => q.X;
 		public float y => q.Y;
 		public float z => q.Z;
 		public override string ToString () => $"({q.X:F2}, {q.Y:F2}, {q.Z:F2}, {q.W:F2})";
