@@ -213,12 +213,12 @@ public class Pingpong : MonoBehaviour {
 		}
 	}
 
-	IEnumerator DrillDelay(float time,GameObject colInfo)
+	IEnumerator DrillDelay(float time,GameObject rock)
 	{
 		yield return new WaitForSeconds(time);
 		// Runs after the delay, so the rock and the meter stay visible for that long before the
 		// shatter.
-		colInfo.SetActive (false);
+		rock.SetActive (false);
 		DummyStone.SetActive (true);
 		DummyStone.GetComponent<MeshRenderer> ().enabled = false;
 		DummyStone.GetComponent<ExplodeMesh> ().DivideMesh ();
