@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-public class JobTests {
+public class LevelTests {
 
 	[Fact]
 	public void DrillMovesBetweenAAndBOnlyWhileDrilling ()
